@@ -21,9 +21,6 @@ public class GoldPanel : BasePanel
         btn_ads.onClick.Add(() => {
             AdsManager.Instance.GameShowReward(AdsEvents.Ads_gold);
         });
-        // The listener is added once during init but removed on every hide, so after the first
-        // hide an ad completion no longer grants gold.
-        Messenger.AddListener(AdsEvents.Ads_gold, OnFinishAds);
     }
 
     private void OnFinishAds() {
@@ -32,6 +29,8 @@ public class GoldPanel : BasePanel
     }
     protected override void OnShown()
     {
+        // Added on every show, as OnHide removes it on every hide.
+        Messenger.AddListener(AdsEvents.Ads_gold, OnFinishAds);
         OnScaleShow();
     }
     protected override void OnHide()

@@ -78,10 +78,6 @@ public class MainPanel : BasePanel
             }
         });
 
-        // The ad-completion callback leads to the chest screen; it is removed in OnHide like the
-        // other ad listeners.
-        Messenger.AddListener(AdsEvents.Ads_egg, OnFinishAds);
-
     }
 
     private void OnFinishAds() {
@@ -90,6 +86,9 @@ public class MainPanel : BasePanel
 
     protected override void OnShown()
     {
+        // The ad-completion callback leads to the chest screen; it is added on every show and
+        // removed in OnHide like the other ad listeners.
+        Messenger.AddListener(AdsEvents.Ads_egg, OnFinishAds);
         contentPane.GetChild("btn_xing").asButton.GetChild("n3").visible = false;
         contentPane.GetChild("btn_jinbi").asButton.title = DataManager.OnChangeGold(0).ToString();
         contentPane.GetChild("btn_xing").asButton.title = DataManager.OnChangeStar(0).ToString();

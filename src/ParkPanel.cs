@@ -21,7 +21,6 @@ public class ParkPanel : BasePanel
         btn_ads.onClick.Add(() => {
             AdsManager.Instance.GameShowReward(AdsEvents.Ads_park);
         });
-        Messenger.AddListener(AdsEvents.Ads_park, OnFinishAds);
     }
 
     private void OnFinishAds() {
@@ -40,6 +39,7 @@ public class ParkPanel : BasePanel
     }
     protected override void OnShown()
     {
+        Messenger.AddListener(AdsEvents.Ads_park, OnFinishAds);
         OnScaleShow();
         btn_ads.title = "(" + PlayerPrefs.GetInt(DataEvents.Data_TuoLuo_Park_adsNumber) + "/" +3 + ")";
     }

@@ -41,6 +41,7 @@ public class SetPanel : BasePanel
 
     protected override void OnShown()
     {
+        OnChengAudioVitate();
         OnScaleShow();
     }
     /// <summary>

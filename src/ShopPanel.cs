@@ -33,10 +33,6 @@ public class ShopPanel : BasePanel
         shop_list.itemRenderer = TuoLuoListItem;
         // List index i maps to config ID i+1, so config IDs must run 1..Count with no gaps.
         shop_list.numItems = DataManager.cfg_JJCTuoLuoBase.Count;
-
-        // Registered on init but removed on hide; reopening the panel without re-init leaves no
-        // listener for ad completion.
-        Messenger.AddListener(AdsEvents.Ads_Shop_TuoLuo, OnFinishAds);
     }
 
     /// <summary>
@@ -97,15 +93,15 @@ public class ShopPanel : BasePanel
             Debug.Log("广告 id===" + selectId);
         });
 
-        // Uses selectId, not this row's index, so Use equips whichever top was last tapped.
+        // Takes this row's id first, as btn_ads does, so Use equips its own row's top.
         item.GetChild("btn_use").onClick.Set(() => {
+            selectId = index + 1;
             PlayerPrefs.SetInt(DataEvents.Data_Select_id, selectId);
             MainPanel.Instace.OnChangeModel(selectId);
             PlayerController.instance.OnChangeTuoLuo(selectId);
             shop_list.RefreshVirtualList();
         });
-        // Add on a recycled item accumulates one more handler per render.
-        item.onClick.Add(() => {
+        item.onClick.Set(() => {
             selectId = index + 1;
             OnChangeModel(selectId);
             shop_list.RefreshVirtualList();
@@ -117,6 +113,8 @@ public class ShopPanel : BasePanel
         // Preview starts on the equipped top; the default of 1 is written by
         // DataManager.CountBaseData.
         selectId = PlayerPrefs.GetInt(DataEvents.Data_Select_id);
+        // Registered on every show, as OnHide removes it on every hide.
+        Messenger.AddListener(AdsEvents.Ads_Shop_TuoLuo, OnFinishAds);
         Debug.Log("<color=red>selectId==</color>" + selectId);
         OnScaleShow();
         OnChangeModel(selectId);
