@@ -33,14 +33,14 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(All | BindingFlags.DeclaredOnly)) yield return f;
         }
 
-        static MethodInfo Find(Type t, string name, int args)
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        static MethodInfo Find(Type type, string name, int args)
         {
-            for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                var m = t.GetMethods(All | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
-                if (m != null) return m;
-            }
-            return null;
+            if (methods.TryGetValue((type, name, args), out var found)) return found;
+            for (var t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+                found = t.GetMethods(All | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
+            return methods[(type, name, args)] = found;
         }
 
         /// <summary>Calls a message such as Awake or Update by name, whatever its access.</summary>
