@@ -9,14 +9,12 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
@@ -155,8 +153,7 @@ namespace UnityEngine
 
         static uint Next() { s ^= s << 13; s ^= s >> 17; s ^= s << 5; return s; }
 
-        // The int form excludes max, the float form includes it.
+        // max is excluded.
         public static int Range(int min, int max) => max <= min ? min : min + (int)(Next() % (uint)(max - min));
-        public static float Range(float min, float max) => min + (max - min) * (Next() / (float)uint.MaxValue);
     }
 }
