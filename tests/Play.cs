@@ -14,25 +14,26 @@ public static class Play
 {
     public static void Clean()
     {
-        Engine.Reset();
-        Stage.Reset();
+        Reset();
         PlayerPrefs.DeleteAll();
-        DataManager.cfg_JJCTuoLuoBase.Clear();
-        DataManager.cfg_JJCBattleBase.Clear();
-        DataManager.cfg_JJCPlayerBase.Clear();
         FancyMob.adLoaded = true;
     }
 
     /// <summary>Boots scene 0 and waits until the main screen shows; the save is kept.</summary>
     public static void Restart()
     {
+        Reset();
+        Host.Boot();
+        Host.Wait(1);
+    }
+
+    static void Reset()
+    {
         Engine.Reset();
         Stage.Reset();
         DataManager.cfg_JJCTuoLuoBase.Clear();
         DataManager.cfg_JJCBattleBase.Clear();
         DataManager.cfg_JJCPlayerBase.Clear();
-        Host.Boot();
-        Host.Wait(1);
     }
 
     /// <summary>A new player on the main screen; save values may be set before the boot.</summary>
