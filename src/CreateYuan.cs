@@ -32,12 +32,10 @@ public class CreateYuan : MonoBehaviour
         for (int i = 0; i < 120; i++)
         {
             float toMovePosX = centerPos.x + radius * Mathf.Cos(angle * 3.14f / 180);
-            // The y and z of the centre are swapped in placement, so cubes lie flat around the
-            // centre.
-            float toMovePosZ = centerPos.y + radius * Mathf.Sin(angle * 3.14f / 180);
+            float toMovePosZ = centerPos.z + radius * Mathf.Sin(angle * 3.14f / 180);
 
             GameObject newcube = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            newcube.transform.position = new Vector3(toMovePosX, centerPos.z, toMovePosZ);
+            newcube.transform.position = new Vector3(toMovePosX, centerPos.y, toMovePosZ);
 
             angle += 18;
             radius = radius + 0.2f;
@@ -55,10 +53,10 @@ public class CreateYuan : MonoBehaviour
         while (angle < 360)
         {
             float toMovePosX = centerPos.x + radius * Mathf.Cos(angle * 3.14f / 180);
-            float toMovePosZ = centerPos.y + radius * Mathf.Sin(angle * 3.14f / 180);
+            float toMovePosZ = centerPos.z + radius * Mathf.Sin(angle * 3.14f / 180);
 
             GameObject newcube = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            newcube.transform.position = new Vector3(toMovePosX, centerPos.z, toMovePosZ);
+            newcube.transform.position = new Vector3(toMovePosX, centerPos.y, toMovePosZ);
             newcube.transform.LookAt(this.transform);
             newcube.transform.SetParent(this.transform);
             angle += 6;

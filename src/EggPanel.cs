@@ -76,10 +76,12 @@ public class EggPanel : BasePanel
         else {
             boxwrapper.wrapTarget = _box;
         }
-        // After one second the prize is rolled and the opening effect is shown.
+        // After one second the prize is rolled and the opening effect is shown, unless a reopened
+        // panel has destroyed this chest and its effect.
         GTween.DelayedCall(1).OnComplete(() => {
             OnReward();
-            effect.SetActive(true);
+            if (effect)
+                effect.SetActive(true);
         });
 
 

@@ -65,11 +65,13 @@ public class GameFirePanel : BasePanel
             contentPane.GetChild("joystick").position=new Vector3(1787,737,0);
         }
 
-        // The joystick module is created after its children are moved, and the move/end handlers
-        // are attached to it.
-        _joystick = new JoystickModule(contentPane);
-        _joystick.onMove.Add(__joystickMove);
-        _joystick.onEnd.Add(__joystickEnd);
+        // The joystick module is created once, after its children are first moved, and the
+        // move/end handlers are attached to it.
+        if(_joystick==null){
+            _joystick = new JoystickModule(contentPane);
+            _joystick.onMove.Add(__joystickMove);
+            _joystick.onEnd.Add(__joystickEnd);
+        }
     }
 
 

@@ -27,8 +27,7 @@ public class GameManager : MonoBehaviour
 		enemy_icon = 1;
 
 
-		// The first instance persists. Destroy is deferred, so the rest of Awake still runs on a
-		// duplicate.
+		// The first instance persists. Destroy is deferred, so a duplicate returns at once.
 		if (Instance == null)
 		{
 			Instance = this;
@@ -38,6 +37,7 @@ public class GameManager : MonoBehaviour
 		else
 		{
 			Destroy(gameObject);
+			return;
 		}
 
 		UIPackage.AddPackage("UI/Res_Common");

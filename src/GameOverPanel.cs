@@ -75,8 +75,9 @@ public class GameOverPanel : BasePanel
             total_star.text=DataManager.OnChangeStar(0)+"";
             if(GameManager.Instance.playerGetNumber>=GameManager.Instance.enemyGetNumber){
                 over_state.url=ResPath.Res_Common+"胜利";
-                // Win: gold and stars scale with the player's goals. Loss: FailGold per goal, no
-                // stars, and n2 disabled.
+                // Win: gold and stars scale with the player's goals, and n2 enabled. Loss: FailGold
+                // per goal, no stars, and n2 disabled.
+                contentPane.GetChild("n2").enabled=true;
                 txt_gold.text=(GameManager.Instance.playerGetNumber*_base.SuccessGold)+"";
                 txt_star.text=(GameManager.Instance.playerGetNumber*_base.StarNumber)+"";
                 AdsManager.Instance.OnGameFinished(GameManager.Instance.select_ballNumber.ToString());
@@ -98,10 +99,10 @@ public class GameOverPanel : BasePanel
             int _totalStar=DataManager.OnChangeStar(0)+int.Parse(txt_star.text);
             int max =0;
             int t_max=0;
-            int m_max=1;
+            int m_max=DataManager.cfg_JJCPlayerBase.Count;
             // Assumes levels keyed 1..Count with rising Number. The first level above the total is
-            // the next target, and the one before it is current. If none is above, max and t_max
-            // stay 0 and m_max stays 1.
+            // the next target, and the one before it is current. If none is above, the top level is
+            // current, t_max stays 0, the bar is full and no next level is shown.
             for (int i = 1; i <= DataManager.cfg_JJCPlayerBase.Count; i++)
             {
                 if(DataManager.cfg_JJCPlayerBase[i].Number>_totalStar){
@@ -126,9 +127,9 @@ public class GameOverPanel : BasePanel
            }
             // Progress within the current level. For example, max 100, t_max 200 and total 150
             // give 50.
-            bar.value=((_totalStar-max*1f)/(t_max*1f-max))*100;
-           // Reads level m_max + 1, so that entry must exist.
-           level_desc.text="(距离"+DataManager.cfg_JJCPlayerBase[m_max+1].Level+"还需"+(t_max-_totalStar)+"星)";
+            bar.value=t_max==0?100:((_totalStar-max*1f)/(t_max*1f-max))*100;
+           // Reads level m_max + 1, which exists below the top level.
+           level_desc.text=t_max==0?"":"(距离"+DataManager.cfg_JJCPlayerBase[m_max+1].Level+"还需"+(t_max-_totalStar)+"星)";
         }
 
 

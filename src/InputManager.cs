@@ -21,7 +21,7 @@ public class InputManager : MonoBehaviour
         Direction = Vector3.zero;
         time_updata = 0;
     }
-    private void FixedUpdate()
+    private void Update()
     {
         if (isBattle)
         {
@@ -31,8 +31,8 @@ public class InputManager : MonoBehaviour
             {
                 time_updata = 0;
                 startPosition = Input.mousePosition;
-                // On the press step only the start point is recorded. Direction updates from the
-                // next step.
+                // On the press frame only the start point is recorded. Direction updates from the
+                // next frame.
                 return;
             }
             if (Input.GetMouseButton(0))

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Battle joystick: a touch on joystick_touch drags the joystick thumb around joystick_center, at most radius away.
-/// onMove is called with the angle in degrees (0 = right, y down), onEnd on release.
+/// onMove is called with the angle in degrees (0 = right, y down), onEnd on release, when the thumb goes back
+/// beside the centre wherever it has been moved.
 /// </summary>
 public class JoystickModule
 {
@@ -14,7 +15,7 @@ public class JoystickModule
     private GObject _button;
     private GObject _center;
     private GObject _touchArea;
-    private Vector3 _initPos;
+    private Vector3 _initOffset;
     private bool _touching;
 
     public JoystickModule(GComponent mainView)
@@ -22,7 +23,7 @@ public class JoystickModule
         _button = mainView.GetChild("joystick");
         _center = mainView.GetChild("joystick_center");
         _touchArea = mainView.GetChild("joystick_touch");
-        _initPos = _button.position;
+        _initOffset = _button.position - _center.position;
 
         _touchArea.onTouchBegin.Add(OnTouchBegin);
         _touchArea.onTouchMove.Add(OnTouchMove);
@@ -59,7 +60,7 @@ public class JoystickModule
         if (!_touching)
             return;
         _touching = false;
-        _button.position = _initPos;
+        _button.position = _center.position + _initOffset;
         onEnd.Call();
     }
 }

@@ -30,9 +30,9 @@ public class MatePanel : BasePanel
         c1.selectedIndex = 0;
         left_icon.url = ResPath.Res_Common+ "player" + PlayerPrefs.GetInt(DataEvents.Data_player_icon);
         int _star = DataManager.OnChangeStar(0);
-        int self_id = 1;
+        int self_id = DataManager.cfg_JJCPlayerBase.Count;
         // self_id becomes the row just below the first threshold above the player's stars. With
-        // stars at or above every threshold it stays 1.
+        // stars at or above every threshold it stays the top row.
         for (int i = 1; i <= DataManager.cfg_JJCPlayerBase.Count; i++)
         {
             if (DataManager.cfg_JJCPlayerBase[i].Number > _star) {

@@ -36,7 +36,6 @@ void Start()
     _effect.transform.SetParent(this.transform);
     _effect.transform.localPosition=new Vector3(0,0.128f,0);
     OnChangeTuoLuo(selectTuoLuoId);
-    OnGetShouList();
 }
 
 //展示陀螺
@@ -111,11 +110,14 @@ private void OnCollisionEnter(Collision collision) {
 
 
 /// <summary>
-/// Replaces the current model, saves the id, and schedules the spin to start 2 s later.
+/// Replaces the current model and its companion, saves the id, and schedules the spin to start 2 s later.
 /// </summary>
 public  void OnChangeTuoLuo(int _selectTuoLuoId){
     if(TuoLuo){
         Destroy(TuoLuo);
+    }
+    if(game_shou){
+        Destroy(game_shou);
     }
     Debug.Log("_selectTuoLuoId == "+_selectTuoLuoId);
     // The id must exist in cfg_JJCTuoLuoBase, and its PName must name a prefab under
@@ -125,6 +127,8 @@ public  void OnChangeTuoLuo(int _selectTuoLuoId){
     TuoLuo.transform.localPosition=Vector3.zero;
     TuoLuo.transform.localScale=Vector3.one*2.8f;
     PlayerPrefs.SetInt(DataEvents.Data_Select_id,_selectTuoLuoId);
+    selectTuoLuoId=_selectTuoLuoId;
+    OnGetShouList();
     Invoke("onRotate",2);
     
 }
@@ -140,6 +144,7 @@ public void OnReset(){
 //获得当前的手办
 private void OnGetShouList(){
     showTime=0;
+    shou_list.Clear();
     // Ids 1 to 6 inclusive are checked. Each id whose flag is 1 is appended to shou_list.
     for (int i = 1; i < 7; i++)
     {

@@ -107,8 +107,7 @@ public static class TimeManger
         }
         if (totalMinute > (4 * 60) && totalMinute <= (5 * 60))
         {
-            // Rate 0 here, so the 4 to 5 hour band pays nothing.
-            money += syMoney * (int)((totalMinute - (4 * 60)) * 60 * 0.00f);
+            money += syMoney * (int)((totalMinute - (4 * 60)) * 60 * 0.01f);
             totalMinute = 240;
         }
         if (totalMinute > (3 * 60) && totalMinute <= (4 * 60))

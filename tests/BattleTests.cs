@@ -89,6 +89,10 @@ public class BattleTests
         Play.Click("btn_change");
         Assert.Equal(1, PlayerPrefs.GetInt("Right_Left"));
         Assert.Equal(1760f, Host.Find("joystick_center").x);
+        // released, the thumb goes back beside the moved centre
+        Host.Touch("touch", 1810, 787);
+        Host.Touch("release", 1810, 787);
+        Assert.Equal(1787f, Host.Find("joystick").x);
         Play.Restart();
         Play.Battle();
         Assert.Equal(1760f, Host.Find("joystick_center").x);
@@ -157,9 +161,12 @@ public class BattleTests
         Assert.Equal(6, ActiveBalls);
         Host.Command("key Y");
         Assert.Equal(60, GameObject.Find("CreateYuan").transform.childCount);
+        // the ring lies around the object at its height
+        Assert.Equal(new Vector3(10, 0, 20), GameObject.Find("CreateYuan").transform.GetChild(0).position);
         int cubes = Engine.Objects.Count(o => o.name == "Cube");
         GameObject.Find("CreateYuan").GetComponent<CreateYuan>().CreateMosquitoCoil();
         Assert.Equal(cubes + 120, Engine.Objects.Count(o => o.name == "Cube"));
+        Assert.All(Engine.Objects.Where(o => o.name == "Cube"), o => Assert.Equal(0f, o.transform.position.y));
 
         Play.Click("btn_shop");
         Host.Command("key T");

@@ -35,6 +35,14 @@ public class BootTests
         Assert.Equal(0.8f, Play.Game.audioSource.volume, 3);
         Assert.Equal(0.3f, Stage.inst.soundVolume);
         Assert.NotNull(UIConfig.buttonSound);
+
+        // a second GameManager, as a reloaded scene would make, goes without opening or playing anything
+        var ui = Play.Game.currentUiManager;
+        Object.Instantiate(Resources.Load<GameObject>("GameManager"));
+        Host.Wait(0.1f);
+        Assert.Equal(new[] { "MainPanel" }, Play.Shown);
+        Assert.Same(ui, Play.Game.currentUiManager);
+        Assert.Single(Engine.Objects, o => o.name == "GameManager(Clone)");
     }
 
     [Fact]

@@ -48,7 +48,8 @@ public class HelperTests
     public void OfflineEarningsFollowTheHourBands()
     {
         Assert.Equal(new BigInteger(900 * 7), TimeManger.OnChangeMoney(90 * 60, 7));
-        Assert.Equal(TimeManger.OnChangeMoney(4 * 3600, 1), TimeManger.OnChangeMoney(5 * 3600, 1));
+        // the fifth hour pays as the sixth does
+        Assert.Equal(TimeManger.OnChangeMoney(4 * 3600, 1) + 36, TimeManger.OnChangeMoney(5 * 3600, 1));
         Assert.Equal(TimeManger.OnChangeMoney(24 * 3600, 1), TimeManger.OnChangeMoney(50 * 3600, 1));
 
         Play.Clean();

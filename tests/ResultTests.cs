@@ -78,6 +78,21 @@ public class ResultTests
         Assert.Equal("5", Play.Text("txt_gold"));
         Assert.Equal("0", Play.Text("txt_star"));
         Assert.False(Host.Find("n2").enabled);
+
+        // a later win enables n2 again
+        Play.Click("btn_get");
+        Play.WinOneBall();
+        Assert.True(Host.Find("n2").enabled);
+    }
+
+    [Fact]
+    public void AtTheTopRankTheBarIsFull()
+    {
+        Play.NewGame((DataEvents.Data_Total_Star, 5000));
+        Play.WinOneBall();
+        Assert.Equal("王者50星", Play.Text("n23"));
+        Assert.Equal(100, Host.Find("bar").asProgress.value);
+        Assert.Equal("", Play.Text("level_desc"));
     }
 
     [Fact]

@@ -9,7 +9,7 @@ public class ShopTests
     [Fact]
     public void AdsUnlockATopAndUseEquipsIt()
     {
-        Play.NewGame((DataEvents.Data_shouhun_id + 2, 1));
+        Play.NewGame((DataEvents.Data_shouhun_id + 1, 1), (DataEvents.Data_shouhun_id + 2, 1));
         Play.Click("btn_shop");
         Assert.Equal(15, Host.Find("shop_list").asCom.numChildren);
         Assert.True(Host.Find("shop_list/0/using").visible);
@@ -35,6 +35,10 @@ public class ShopTests
         Assert.Equal(2, PlayerPrefs.GetInt(DataEvents.Data_Select_id));
         Assert.Equal("tuoluo2(Clone)", MainPanel.Instace.TuoLuo.name);
         Assert.Equal("tuoluo2(Clone)", PlayerController.instance.TuoLuo.name);
+        // the player's companion follows the top
+        Host.Wait(0.1f);
+        Assert.Equal("s2(Clone)", PlayerController.instance.game_shou.name);
+        Assert.DoesNotContain(Engine.Objects, o => o.name == "s1(Clone)" && o.transform.parent == PlayerController.instance.transform);
         Assert.True(Host.Find("shop_list/1/using").visible);
         Assert.True(Host.Find("shop_list/0/btn_use").visible);
     }
