@@ -12,7 +12,7 @@ public class BattlePanel : BasePanel
     private GButton btn_6;
     private GButton btn_10;
 
-    public BattlePanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public BattlePanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

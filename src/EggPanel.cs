@@ -19,7 +19,7 @@ public class EggPanel : BasePanel
     private GameObject joint1;
     private bool istuoluo = false;
     private float sizeScale;
-    public EggPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public EggPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

@@ -17,7 +17,7 @@ public class GameFirePanel : BasePanel
     public GameObject player;
     private GButton btn_change;
 
-     public GameFirePanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+     public GameFirePanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
      {
          Instace=this;
      }

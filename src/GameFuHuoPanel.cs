@@ -11,7 +11,7 @@ public class GameFuHuoPanel : BasePanel
     private GButton btn_fuhuo;
     public float fuhuo_time;
     private bool isadsShow;
-    public GameFuHuoPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public GameFuHuoPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
          {
          }
         protected override void OnInitPannel()

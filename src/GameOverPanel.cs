@@ -15,7 +15,7 @@ public class GameOverPanel : BasePanel
     private GLoader player_level;
     private GProgressBar bar;
     private GTextField level_desc;
-    public GameOverPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public GameOverPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 

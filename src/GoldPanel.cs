@@ -8,7 +8,7 @@ public class GoldPanel : BasePanel
 {
     private GButton btn_ads;
 
-    public GoldPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public GoldPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

@@ -16,7 +16,7 @@ public class MainPanel : BasePanel
     public GameObject TuoLuo;
     private GButton btn_egg;
     private GButton btn_park;
-    public MainPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public MainPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
         Instace = this;
     }

@@ -12,7 +12,7 @@ public class MatePanel : BasePanel
     private GLoader right_icon;
     private GTextField txt_left;
     private GTextField txt_right;
-    public MatePanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public MatePanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

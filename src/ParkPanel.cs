@@ -8,7 +8,7 @@ using UnityEngine;
 public class ParkPanel : BasePanel
 {
     private GButton btn_ads;
-    public ParkPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public ParkPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

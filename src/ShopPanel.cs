@@ -14,7 +14,7 @@ public class ShopPanel : BasePanel
     public int selectId;
     GoWrapper wrapper;
     GameObject joint1;
-    public ShopPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public ShopPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }
