@@ -36,7 +36,7 @@ public class AutoScene : MonoBehaviour
         }
 
         Camera camera = GetComponent<Camera>();
-        float scalingRatio = Convert.ToSingle((boardHeight * 1.0f) / screenHeight);
+        float scalingRatio = (boardHeight * 1.0f) / screenHeight;
         camera.fieldOfView = camera.fieldOfView * scalingRatio;
     }
 

@@ -65,8 +65,7 @@ public class EnemyController : MonoBehaviour
             // component is zero, the velocity is left unchanged.
             m_preVelocity = _rigidbody.velocity;
             ContactPoint contact = collision.contacts[0];
-            Vector3 direction = Vector3.zero;
-            direction = Vector3.Reflect(
+            Vector3 direction = Vector3.Reflect(
                     transform.TransformDirection(Vector3.forward),
                     contact.normal);
             Quaternion quaternion = Quaternion.FromToRotation(Vector3.forward, direction);

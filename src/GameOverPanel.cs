@@ -123,7 +123,7 @@ public class GameOverPanel : BasePanel
                 contentPane.GetChild("n22").visible=false;
                 contentPane.GetChild("n23").visible=false;
                 Debug.Log("======"+DataManager.cfg_JJCPlayerBase[m_max].Level);
-                player_level.url=ResPath.Res_Common+""+DataManager.cfg_JJCPlayerBase[m_max].Level;
+                player_level.url=ResPath.Res_Common+DataManager.cfg_JJCPlayerBase[m_max].Level;
            }
             // Progress within the current level. For example, max 100, t_max 200 and total 150
             // give 50.

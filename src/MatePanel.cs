@@ -36,8 +36,6 @@ public class MatePanel : BasePanel
         for (int i = 1; i <= DataManager.cfg_JJCPlayerBase.Count; i++)
         {
             if (DataManager.cfg_JJCPlayerBase[i].Number > _star) {
-                _ = DataManager.cfg_JJCPlayerBase[i].Number;
-                _ = DataManager.cfg_JJCPlayerBase[i-1].Number;
                 self_id = i - 1;
                 break;
             }

@@ -24,7 +24,7 @@ public static class MathChange
         {
             // index is the count of leading digits before the unit; keeps one decimal, truncated.
             // E.g. 1234567 → index 1 → "1.2m".
-            int index = numbers.ToString().Length - ("1000000000000000000000000000".ToString().Length - 1);
+            int index = numbers.ToString().Length - ("1000000000000000000000000000".Length - 1);
             return numbers.ToString().Insert(index, ".").Substring(0, index + 2) + "ae";
         }
         else if(numbers > BigInteger.Parse("1000000000000000000000000"))  //1e 24

@@ -86,9 +86,8 @@ private void OnCollisionEnter(Collision collision) {
             m_preVelocity = _rigidbody.velocity;
             // 计算反射后的速度方向
             var contact = collision.contacts[0];
-            var newVelocity = Vector3.zero;
             // The bounce reflects the facing direction, not the stored velocity.
-            newVelocity = Vector3.Reflect(this.transform.TransformDirection(Vector3.forward), contact.normal);
+            var newVelocity = Vector3.Reflect(this.transform.TransformDirection(Vector3.forward), contact.normal);
             // A body at rest has a zero normalized velocity, so it always takes the gentler
             // AddForce branch. Only a moving body in isPack mode has its speed set to 5.
             if(m_preVelocity.normalized.x!=0&&TuoLuoPark.instance.isPack){

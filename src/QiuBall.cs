@@ -45,7 +45,6 @@ public class QiuBall : MonoBehaviour
             this.gameObject.SetActive(false);
         }
         if(collision.gameObject.name=="Player"||collision.gameObject.name=="Enemy"){
-           ContactPoint contact = collision.contacts[0];
              // The push points away from the contact point, flattened to the plane, as an impulse
              // of 8.
              Vector3 vector3 =  this.transform.position-collision.contacts[0].point;

@@ -47,11 +47,10 @@ public static class TimeManger
     {
         // dt is a seconds string as written by OnResetOfflineTime; it is converted to ticks by
         // appending seven zeros.
-        string p = dt;
         //定义默认时间为UTC时间1970年01月01日00点00分00秒
         DateTime utc = DateTime.SpecifyKind(DateTime.Parse("1970/1/1"), DateTimeKind.Utc);
         //确定数值的精度数值类型
-        long lTime = long.Parse(p + "0000000");
+        long lTime = long.Parse(dt + "0000000");
         //C#中的ticks实质上是指单位为1/10000毫秒的整数
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime nowDt = utc.Add(toNow);
@@ -82,7 +81,7 @@ public static class TimeManger
         Debug.Log("<color=red>totalMinute = </color>" + totalMinute);
         // Cap at 24 hours; minutes past 8 hours all share the first band.
         totalMinute = totalMinute > 1440 ? 1440 : totalMinute;
-        BigInteger money = (BigInteger)0;
+        BigInteger money = 0;
 
         // Each band resets totalMinute to its lower edge so the next band down applies in full.
         if (totalMinute > (8 * 60) && totalMinute <= (24 * 60))
@@ -169,8 +168,7 @@ public static class TimeManger
     public static int GetWeekDay()
     {
         DateTime dt = DateTime.Now;
-        var a = (int)dt.DayOfWeek;
-        return a;
+        return (int)dt.DayOfWeek;
     }
 
     //根据一秒数转换成  天/小时/分钟/秒 或者 时/分/秒 显示
@@ -189,11 +187,11 @@ public static class TimeManger
 
             if (type == 0)
             {
-                str = (Hour + Day * 24 + ":" + Minute + ":" + Second) ?? "";
+                str = Hour + Day * 24 + ":" + Minute + ":" + Second;
             }
             else
             {
-                str = (Day + "day" + Hour + "hour" + Minute + "minute") ?? "";
+                str = Day + "day" + Hour + "hour" + Minute + "minute";
 
             }
         }
@@ -205,24 +203,24 @@ public static class TimeManger
             if (type == 0)
             {
 
-                str = (Hour.ToString("00") + ":" + Minute.ToString("00") + ":" + Second.ToString("00")) ?? "";
+                str = Hour.ToString("00") + ":" + Minute.ToString("00") + ":" + Second.ToString("00");
             }
             else
             {
-                str = (Hour + "hour" + Minute + "minute") ?? "";
+                str = Hour + "hour" + Minute + "minute";
             }
         }
         else if (t >= 60)
         {
             int Minute = System.Convert.ToInt16(t / 60);
             int Second = System.Convert.ToInt16(t % 60);
-            str = (Minute.ToString("00") + ":" + Second.ToString("00")) ?? "";
+            str = Minute.ToString("00") + ":" + Second.ToString("00");
 
         }
         else
         {
             int Second = System.Convert.ToInt16(t);
-            str = ("00:" + Second.ToString("00")) ?? "";
+            str = "00:" + Second.ToString("00");
         }
         return str;
     }
