@@ -37,14 +37,14 @@ public class AudioSourceManager
 		_gameManager.audioSource.volume = (float) value / 100;
 	}
 
-	public void ChangeBGM(int _inde)
+	public void ChangeBGM(int _index)
 	{
 		
 		if (_gameManager.AudioClips.Length > 0)
 		{
 
-			// _inde must be a valid index into AudioClips.
-			_gameManager.audioSource.clip = _gameManager.AudioClips[_inde];
+			// _index must be a valid index into AudioClips.
+			_gameManager.audioSource.clip = _gameManager.AudioClips[_index];
 			_gameManager.audioSource.loop = true;
 			_gameManager.audioSource.Play();
 		}

@@ -136,18 +136,18 @@ public class DataManager
         if (cfg_JJCBattleBase.text != null)
         {
             DataJsonRoot root = JsonConvert.DeserializeObject<DataJsonRoot>(cfg_JJCBattleBase.text);
-            foreach (JJCBattleBase tuoluo in root.JJCBattleBase)
+            foreach (JJCBattleBase battle in root.JJCBattleBase)
             {
-                DataManager.cfg_JJCBattleBase.Add(tuoluo.ID, tuoluo);
+                DataManager.cfg_JJCBattleBase.Add(battle.ID, battle);
             }
         }
         TextAsset cfg_JJCPlayerBase = Resources.Load(ResPath.JJCPlayerBasePath, typeof(TextAsset)) as TextAsset;
         if (cfg_JJCPlayerBase.text != null)
         {
             DataJsonRoot root = JsonConvert.DeserializeObject<DataJsonRoot>(cfg_JJCPlayerBase.text);
-            foreach (JJCPlayerBase tuoluo in root.JJCPlayerBase)
+            foreach (JJCPlayerBase player in root.JJCPlayerBase)
             {
-                DataManager.cfg_JJCPlayerBase.Add(tuoluo.ID, tuoluo);
+                DataManager.cfg_JJCPlayerBase.Add(player.ID, player);
             }
         }
     }

@@ -23,9 +23,9 @@ public class EnemyController : MonoBehaviour
         // Y position and X/Z rotation are frozen so the top stays on the floor and turns only
         // about Y.
         _rigidbody.constraints = RigidbodyConstraints.FreezeRotationZ| RigidbodyConstraints.FreezeRotationX| RigidbodyConstraints.FreezePositionY;
-        var tt = Instantiate(Resources.Load<GameObject>("Effect/difang_xuanzhuan"));
-        tt.transform.SetParent(transform);
-        tt.transform.localPosition = new Vector3(0, 0.128f, 0);
+        var _effect = Instantiate(Resources.Load<GameObject>("Effect/difang_xuanzhuan"));
+        _effect.transform.SetParent(transform);
+        _effect.transform.localPosition = new Vector3(0, 0.128f, 0);
 
         // The integer Range excludes its max, giving ids 1–15. Each must be a key of
         // cfg_JJCTuoLuoBase.
@@ -78,9 +78,9 @@ public class EnemyController : MonoBehaviour
         if (collision.gameObject.tag == "Wall" || collision.gameObject.name == "Player")
         {
             // A spark spawns at the first contact point and is removed after 1 s.
-            var tt = Instantiate(Resources.Load<GameObject>("Effect/pengzhuang_huohua"));
-            tt.transform.position = collision.contacts[0].point;
-            Destroy(tt, 1f);
+            var _effect = Instantiate(Resources.Load<GameObject>("Effect/pengzhuang_huohua"));
+            _effect.transform.position = collision.contacts[0].point;
+            Destroy(_effect, 1f);
         }
         if (collision.gameObject.tag == "Qiu")
         {

@@ -42,9 +42,9 @@ public class ShopPanel : BasePanel
     void OnFinishAds()
     {
         // Counts are stored per top under the key prefix plus the ID, e.g. "Data_TuoLuo_ads_ID3".
-        int adsId = PlayerPrefs.GetInt(DataEvents.Data_TuoLuo_ads_ID + selectId);
-        adsId += 1;
-        PlayerPrefs.SetInt(DataEvents.Data_TuoLuo_ads_ID + selectId, adsId);
+        int adsNumber = PlayerPrefs.GetInt(DataEvents.Data_TuoLuo_ads_ID + selectId);
+        adsNumber += 1;
+        PlayerPrefs.SetInt(DataEvents.Data_TuoLuo_ads_ID + selectId, adsNumber);
         shop_list.RefreshVirtualList();
     }
 
@@ -52,15 +52,15 @@ public class ShopPanel : BasePanel
     void TuoLuoListItem(int index, GObject obj)
     {
         GButton item = (GButton)obj;
-        JJCTuoLuoBase jJCTuoLuoBase = DataManager.cfg_JJCTuoLuoBase[index + 1];
+        JJCTuoLuoBase tuoluo = DataManager.cfg_JJCTuoLuoBase[index + 1];
         item.GetChild("select").visible = (selectId == index + 1);
-        item.icon = ResPath.Res_Common + jJCTuoLuoBase.TName;
+        item.icon = ResPath.Res_Common + tuoluo.TName;
 
         int haveNum = PlayerPrefs.GetInt(DataEvents.Data_TuoLuo_ads_ID + (index + 1));
         GButton ads_button_down = item.GetChild("btn_ads").asButton;
         // Unlocked once watched count is at or above AdsNumber; beyond that the count is not
         // shown.
-        if (haveNum >= jJCTuoLuoBase.AdsNumber)
+        if (haveNum >= tuoluo.AdsNumber)
         {
             ads_button_down.title = "";
             item.GetChild("btn_ads").visible = false;
@@ -78,7 +78,7 @@ public class ShopPanel : BasePanel
         }
         else
         {
-            ads_button_down.title = "(" + haveNum + "/" + jJCTuoLuoBase.AdsNumber + ")";
+            ads_button_down.title = "(" + haveNum + "/" + tuoluo.AdsNumber + ")";
 
             item.GetChild("btn_ads").visible = true;
             item.GetChild("using").visible = false;
